@@ -1,3 +1,4 @@
+using System;
 using Assets.Code.Configuration;
 using Assets.Code.Models;
 using Assets.Code.Screens;

@@ -42,6 +42,30 @@ namespace Assets.Code.Screens.PlayUI {
       readonly Subject<FinishPlace> _onRCFinished = new Subject<FinishPlace>();
       public IObservable<FinishPlace> onRCFinished => _onRCFinished;
 
+      /// Turbo applies turboParameters to the car for turboDuration, then restores the car's own.
+      public Init(RCPlayUI backing, StandardPlayUIConstructorParams parameters) : base(backing, parameters) {
+        this.backing = backing;
+        backing.onUpdate += onUpdate;
+        tracker.track(new Subscription(() => backing.onUpdate -= onUpdate));
+        var car = (Car) parameters.car;
+        var carParameters = new CarSpeedParameters(car);
+        var particles = opt(car.carSprites.GetComponentInChildren<RCTurboParticles>());
+        var turbo = new PlayUIButton(
+          backing, new[] { backing.turbo.gameObject }, new[] { InputController.playerActions.x }, backing.turboSound,
+          () => actionsActive && cooldownLeft <= 0
+        );
+        turbo.onClick.subscribeWhileAlive(backing, _ => {
+          backing.turboParameters.apply(car);
+          foreach (var p in particles) p.setEmission(true);
+          cooldownLeft = backing.turboCooldown;
+          ASync.WithDelay(backing.turboDuration, () => {
+            carParameters.apply(car);
+            foreach (var p in particles) p.setEmission(false);
+          }, backing);
+        });
+        tracker.track(backing.finishCounter.onFinished.filter(t => t._1 == car.body).subscribe(t => _onRCFinished.push(t._2)));
+      }
+
       void onUpdate() {
         // cooldownLeft has no lower bound and keeps falling every frame after the cooldown ends.
         cooldownLeft -= Time.deltaTime;

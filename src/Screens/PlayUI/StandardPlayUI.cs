@@ -56,6 +56,21 @@ namespace Assets.Code.Screens.PlayUI {
 
       protected Transform uiPositionTransform => backing.uIPosition;
 
+      public Init(StandardPlayUI backing, StandardPlayUIConstructorParams parameters) : base(backing, parameters.pausePanel) {
+        this.backing = backing;
+        this.parameters = parameters;
+        var car = parameters.car;
+        var actions = InputController.playerActions;
+        go = new PlayUIButton(backing, new[] { backing.goZone.gameObject }, new[] { actions.a, actions.rightTrigger }, null, () => goActive);
+        go.onDown.subscribe(_ => car.gas = true);
+        go.onUp.subscribe(_ => car.gas = false);
+        tiltInitOpt = backing.tiltPrefab.value.map(prefab => new DualButtonModule.Init(
+          backing, Object.Instantiate(prefab, uiPositionTransform), new[] { actions.left }, new[] { actions.right }, () => tiltActive
+        ));
+        foreach (var tilt in tiltInitOpt) tilt.outputRx.subscribe(t => car.tilt = t);
+        foreach (var back in backing.backButtonOpt.value) back.onClick.subscribe(_ => _pauseState.value = PauseState.PAUSED);
+      }
+
       /// <summary>
       /// Pause overrides every flag: while paused, go, tilt and actions are all inactive whatever
       /// their own setting.

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace Assets.Code.Cars {
+  public class CarSprites : MonoBehaviour {}
+}

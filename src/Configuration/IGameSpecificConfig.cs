@@ -1,0 +1,3 @@
+namespace Assets.Code.Configuration {
+  public interface IGameSpecificConfig {}
+}

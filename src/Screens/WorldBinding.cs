@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Assets.Code.Screens {
+  public class WorldBinding : MonoBehaviour {
+    public GameObject timer;
+  }
+}

@@ -1,0 +1,3 @@
+namespace Assets.Code.Screens.enums {
+  public enum ScreensEnum { Start, Play, LevelFinished }
+}

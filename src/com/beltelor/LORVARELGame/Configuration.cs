@@ -1,0 +1,4 @@
+namespace com.beltelor.LORVARELGame.Configuration {
+  public class LORVARELConfigFetcherUrls {}
+  public class CfgVer {}
+}

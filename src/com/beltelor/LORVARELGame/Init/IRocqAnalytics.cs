@@ -1,0 +1,5 @@
+namespace com.beltelor.LORVARELGame.Init {
+  public interface IRocqAnalytics {
+    void initialize();
+  }
+}
