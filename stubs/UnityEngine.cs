@@ -20,7 +20,7 @@ namespace UnityEngine {
       var map = new Dictionary<object, object>();
       var root = original as GameObject ?? (original as Component).gameObject;
       root.clone(map, parent).name = root.name + "(Clone)";
-      foreach (var pair in map.ToList()) if (pair.Key is Component) EngineHost.copy(pair.Key, pair.Value, map);
+      foreach (var pair in map) if (pair.Key is Component) EngineHost.copy(pair.Key, pair.Value, map);
       return (T)map[original];
     }
 

@@ -2,6 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Code.Cars;
+using Assets.Code.Screens.Bindings;
+using Assets.Code.Screens.PlayUI;
+using com.beltelor.LORVARELLib.Functional;
+using com.beltelor.LORVARELLib.Reactive;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -98,6 +102,23 @@ public class PlayTests {
     Assert.Equal((true, false, 0f), (active("PausePanel"), car.gas, car.tilt));
     run("key right off", "frames 1", "press Resume", "release Resume", "press Go");
     Assert.Equal((false, true), (active("PausePanel"), car.gas));
+    run("press TiltLeft", "frames 40");
+    Assert.InRange(car.body.velocity.x, 10, 10.4f);
+    Assert.Equal(-40, car.body.angularVelocity, 3);
+  }
+
+  [Fact]
+  public void goAnswersOnlyWhileGoIsEnabled() {
+    Scene.load("standard");
+    var goEnabled = RxRef.a(false);
+    new StandardPlayUI.Init(get<StandardPlayUI>("PlayUI"), new StandardPlayUI.StandardPlayUIConstructorParams(
+      null, null, F.none<IRxVal<uint>>(), car, null, get<PausePanelBinding>("PausePanel"), goEnabled, RxRef.a(true), RxRef.a(true)
+    ));
+    run("press Go");
+    Assert.False(car.gas);
+    goEnabled.value = true;
+    run("release Go", "press Go");
+    Assert.True(car.gas);
   }
 
   [Fact]

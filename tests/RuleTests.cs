@@ -13,6 +13,7 @@ using Assets.Code.Screens.enums;
 using Assets.Code.Sounds;
 using com.beltelor.LORVARELGame.AdNetworks;
 using com.beltelor.LORVARELGame.Init;
+using com.beltelor.LORVARELLib.Data;
 using com.beltelor.LORVARELLib.Functional;
 using com.beltelor.LORVARELLib.Logger;
 using com.beltelor.LORVARELLib.Reactive;
@@ -55,7 +56,7 @@ public class RuleTests {
   [Fact]
   public void advancedSettingsParserReadsItsKeysOrNamesTheFault() {
     var settings = parse("""{"max-fuel": 5, "fuel-wait-seconds": 90, "free-refills": true}""").fold(l => throw new Exception(l), s => s);
-    Assert.Equal((5, 90, true), (settings.maxFuel, settings.fuelWait.seconds, settings.freeRefills));
+    Assert.Equal((5, Duration.fromSeconds(90), true), (settings.maxFuel, settings.fuelWait, settings.freeRefills));
     Assert.Equal("fuel: 'free-refills' is missing", parse("""{"max-fuel": 5, "fuel-wait-seconds": 90}""").__unsafeGetLeft);
     Assert.Equal("fuel: 'max-fuel' is not an int", parse("""{"max-fuel": "5", "fuel-wait-seconds": 90, "free-refills": true}""").__unsafeGetLeft);
     Assert.Equal("fuel: 'free-refills' is not a bool", parse("""{"max-fuel": 5, "fuel-wait-seconds": 90, "free-refills": 1}""").__unsafeGetLeft);

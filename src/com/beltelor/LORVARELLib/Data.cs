@@ -1,6 +1,6 @@
 namespace com.beltelor.LORVARELLib.Data {
   public struct Duration {
-    public readonly int seconds;
+    readonly int seconds;
 
     Duration(int seconds) { this.seconds = seconds; }
 

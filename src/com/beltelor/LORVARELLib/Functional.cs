@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace com.beltelor.LORVARELLib.Functional {
   public struct Option<A> {
-    public readonly bool isSome;
+    readonly bool isSome;
     readonly A value;
 
     public Option(A value) {
