@@ -28,30 +28,26 @@ namespace Assets.Code.Screens {
       }
 
       public override void prepareForShowing(LevelId levelId, LevelCompletedData data, Option<AdvancedLevelResult> advancedResult, bool firstPlayExperience) {
-        foreach (var view in new[] { backing.failed, backing.complete, backing.buttons, backing.rateUs }) view.SetActive(false);
-        foreach (var star in backing.stars) star.SetActive(false);
+        setActive(false, backing.failed, backing.complete, backing.buttons, backing.rateUs);
+        setActive(false, backing.stars);
       }
 
       public override void onBecomeActive() => backing.gameObject.SetActive(true);
 
-      static Future<Unit> show(params GameObject[] views) {
-        foreach (var view in views) view.SetActive(true);
+      static Future<Unit> setActive(bool active, params GameObject[] views) {
+        foreach (var view in views) view.SetActive(active);
         return Future.successful(Unit.instance);
       }
 
-      protected Future<Unit> showFailedScreen() => show(backing.failed);
-      protected Future<Unit> showCompleteScreen() => show(backing.complete);
-      protected Future<Unit> showStars() => show(backing.stars);
-
+      protected Future<Unit> showFailedScreen() => setActive(true, backing.failed);
+      protected Future<Unit> showCompleteScreen() => setActive(true, backing.complete);
+      protected Future<Unit> showStars() => setActive(true, backing.stars);
       /// The world's timer shows unless the level was won.
-      protected Future<Unit> refreshTimers(LevelCompletedData data) {
-        world.timer.SetActive(!data.won);
-        return Future.successful(Unit.instance);
-      }
+      protected Future<Unit> refreshTimers(LevelCompletedData data) => setActive(!data.won, world.timer);
 
       protected Future<Unit> showInterstitialAndButtonsAndRateUs() {
         Interstitial.show();
-        return show(backing.buttons, backing.rateUs);
+        return setActive(true, backing.buttons, backing.rateUs);
       }
     }
   }
