@@ -169,6 +169,11 @@ public class PlayTests {
     run("press Transform", "frames 5");
     var position = Scene.find("Projectile(Clone)").transform.position;
     Assert.Equal((1f, 0f), ((float)Math.Round(position.x, 3), position.y));
+    run("frames 150", "enter TargetArea Target1", "press Transform", "frames 5");
+    UnityEngine.Object.Destroy(Scene.find("Target1"));
+    EngineHost.frame(0.02f);
+    EngineHost.frame(0.03f);
+    Assert.True(exists("Projectile(Clone)"));
   }
 
   [Fact]

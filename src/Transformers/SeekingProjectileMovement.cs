@@ -63,8 +63,8 @@ namespace Assets.Code.Transformers {
           Quaternion.LookRotation(move) * Quaternion.Euler(0, -90, 0);
 
         // If the remaining distance is shorter than this frame's step, the target is reached this
-        // frame. This only applies when chasing a Target.
-        if (movement.sqrMagnitude < move.sqrMagnitude && target.isLeft) {
+        // frame. This only applies when chasing a live Target.
+        if (movement.sqrMagnitude < move.sqrMagnitude && target.isLeft && target.__unsafeGetLeft) {
           var t = target.__unsafeGetLeft;
           if (t) t.hit();
           hit();
