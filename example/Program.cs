@@ -74,8 +74,7 @@ public static class Scene {
   static string dump() {
     var s = new StringBuilder();
     foreach (var g in EngineHost.objects.Where(o => o.activeInHierarchy)) {
-      var right = g.transform.rotation * Vector3.right;
-      s.Append($"{g.name} at {g.transform.position} z {MathF.Atan2(right.y, right.x) * 180 / MathF.PI:0.#}");
+      s.Append($"{g.name} at {g.transform.position} z {z(g):0.#}");
       if (g.GetComponent<Rigidbody2D>() is { } body) s.Append($" velocity {body.velocity} spin {body.angularVelocity:0.##}");
       if (g.GetComponent<SkeletonAnimation>() is { } animation) s.Append($" animation {animation.AnimationName} loop {animation.loop}");
       if (g.GetComponent<Image>() is { } image) s.Append($" fill {image.fillAmount:0.##}");
@@ -83,6 +82,12 @@ public static class Scene {
       s.AppendLine();
     }
     return s.ToString();
+  }
+
+  /// The angle of g's x axis, in degrees.
+  public static float z(GameObject g) {
+    var right = g.transform.rotation * Vector3.right;
+    return MathF.Atan2(right.y, right.x) * 180 / MathF.PI;
   }
 
   static GameObject make(string name, GameObject parent = null, int layer = 0, float x = 0, float y = 0) {

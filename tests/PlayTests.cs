@@ -33,10 +33,7 @@ public class PlayTests {
   static bool exists(string name) => EngineHost.objects.Any(g => g.name == name);
   static Car car => get<Car>("Car");
 
-  static float z(string name) {
-    var right = Scene.find(name).transform.rotation * Vector3.right;
-    return MathF.Atan2(right.y, right.x) * 180 / MathF.PI;
-  }
+  static float z(string name) => Scene.z(Scene.find(name));
 
   [Fact]
   public void teleportMovesOnlyBodyLayerCarsAndSetsEveryBodyVelocity() {
