@@ -40,7 +40,7 @@ namespace Assets.Code.Screens.PlayUI {
 
         // Searches carSprites and its children. A car without a TankCannonBinding leaves the
         // option empty, and onFixedUpdate then does nothing.
-        cannonBindingOpt = F.opt(((Component) car.carSprites).GetComponentInChildren<TankCannonBinding>());
+        cannonBindingOpt = F.opt(car.carSprites.GetComponentInChildren<TankCannonBinding>());
         
         // The UI's limits are the defaults; a cannon binding, when present, replaces both.
         _minRotate = backing.minRotateBy;
